@@ -1,0 +1,9 @@
+namespace DeepL.Rpc.DocumentTranslation
+{
+    /// <summary>
+    /// Empty holder class; it declares no members and nothing here refers to it.
+    /// </summary>
+    internal class AssemblyInfo
+    {
+    }
+}
