@@ -1,3 +1,5 @@
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("DocumentTranslation.Tests")]
+
 namespace DeepL.Rpc.DocumentTranslation
 {
     /// <summary>
