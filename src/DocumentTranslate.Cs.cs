@@ -12,7 +12,6 @@ namespace DeepL.Rpc.DocumentTranslation
     using DeepL.Utilities;
     using Google.Protobuf;
     using Grpc.Core;
-    using DTE = DeepL.Models.DocumentTranslation;
     using DtModels = DeepL.Models.DocumentTranslation;
 
     /// <inheritdoc />
@@ -128,8 +127,7 @@ namespace DeepL.Rpc.DocumentTranslation
             {
                 // The document type comes from the file name's extension only, not from the
                 // stream's content.
-                FileInfo f = new FileInfo(document.FileName);
-                var documentType = documentTypeMapper.Map(f);
+                var documentType = documentTypeMapper.Map(new FileInfo(document.FileName));
                 using (var call = Client.AddDocument(Metadata, deadline: GetDeadline(), cancellationToken: cancel))
                 {
 
@@ -201,7 +199,7 @@ namespace DeepL.Rpc.DocumentTranslation
                                 AccessToTermbase = new TermbaseAccessData
                                 {
                                     TermbaseId = ByteString.CopyFrom(document.TermbaseId.ToString(),
-                                                                     System.Text.Encoding.UTF8),
+                                                                     Encoding.UTF8),
                                     DictionaryId = document.TermbaseDictionaryId.Value
                                 }
                             } : null;
@@ -247,7 +245,7 @@ namespace DeepL.Rpc.DocumentTranslation
         /// Only four gRPC status codes keep their meaning; all others become Unknown. The status
         /// detail becomes the message and the original exception is kept as inner.
         /// </summary>
-        public static DTE.DocumentTranslationRpcException ToDocumentTranslationRpcException(RpcException e)
+        public static DtModels.DocumentTranslationRpcException ToDocumentTranslationRpcException(RpcException e)
         {
             var kind =
                     e.StatusCode == StatusCode.Cancelled ? DtModels.RpcExceptionStatusCode.Cancelled
