@@ -3,20 +3,20 @@ namespace DeepL.Rpc.DocumentTranslation
     using System.Collections.Generic;
     using System.IO;
     using DeepL.Models.DocumentTranslation;
-    using globalGDT = DeepL.Models.DocumentTranslation;
+    using DtModels = DeepL.Models.DocumentTranslation;
     using DeepL.Utilities;
     using GrpcDtModels = DeepL.PB.DocumentTranslation.Common;
 
     /// <summary>
     /// Maps both file extension to model type and model type to wire type.
     /// </summary>
-    internal sealed class DocumentTypeMapper : Mapper<FileInfo, DocumentType>, IMapper<globalGDT.DocumentType, GrpcDtModels.DocumentType>
+    internal sealed class DocumentTypeMapper : Mapper<FileInfo, DocumentType>, IMapper<DtModels.DocumentType, GrpcDtModels.DocumentType>
     {
         #region Overrides of Mapper<FileInfo,DocumentType>
         public GrpcDtModels.DocumentType Map(DocumentType value)
         {
             // Model types without a wire counterpart throw UnsupportedFileType.
-            if (!dict.TryGetValue(value, out var type))
+            if (!wireTypes.TryGetValue(value, out var type))
             {
                 throw new DocumentTranslationException(DocumentErrorKind.UnsupportedFileType);
             }
@@ -24,10 +24,10 @@ namespace DeepL.Rpc.DocumentTranslation
             return type;
         }
 
-        private static readonly IReadOnlyDictionary<DocumentType, GrpcDtModels.DocumentType> dict =
+        private static readonly IReadOnlyDictionary<DocumentType, GrpcDtModels.DocumentType> wireTypes =
             new Dictionary<DocumentType, GrpcDtModels.DocumentType>
             {
-                { DocumentType.Plaintext, DeepL.PB.DocumentTranslation.Common.DocumentType.Plaintext },
+                { DocumentType.Plaintext, GrpcDtModels.DocumentType.Plaintext },
                 { DocumentType.Html, GrpcDtModels.DocumentType.Html },
                 { DocumentType.Docx, GrpcDtModels.DocumentType.Docx },
                 { DocumentType.Pptx, GrpcDtModels.DocumentType.Pptx },
@@ -38,21 +38,21 @@ namespace DeepL.Rpc.DocumentTranslation
         {
             // Extension match ignores case: "Report.PDF" gives ".pdf" and maps to Pdf. A name with
             // no extension, or ".htm", throws UnsupportedFileType.
-            if (!dict2.TryGetValue(value.Extension.ToLowerInvariant(), out var type))
+            if (!typesByExtension.TryGetValue(value.Extension.ToLowerInvariant(), out var type))
             {
                 throw new DocumentTranslationException(DocumentErrorKind.UnsupportedFileType);
             }
             return type;
         }
 
-        private static readonly IReadOnlyDictionary<string, DocumentType> dict2 =
+        private static readonly IReadOnlyDictionary<string, DocumentType> typesByExtension =
             new Dictionary<string, DocumentType>
             {
-                { ".txt", globalGDT.DocumentType.Plaintext },
-                { ".html", globalGDT.DocumentType.Html },
-                { ".docx", globalGDT.DocumentType.Docx },
-                { ".pptx", globalGDT.DocumentType.Pptx },
-                { ".pdf", globalGDT.DocumentType.Pdf },
+                { ".txt", DtModels.DocumentType.Plaintext },
+                { ".html", DtModels.DocumentType.Html },
+                { ".docx", DtModels.DocumentType.Docx },
+                { ".pptx", DtModels.DocumentType.Pptx },
+                { ".pdf", DtModels.DocumentType.Pdf },
             };
 
         #endregion
