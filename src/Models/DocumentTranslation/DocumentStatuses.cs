@@ -2,7 +2,7 @@ namespace DeepL.Models.DocumentTranslation
 {
     using System;
     using System.Globalization;
-    using S = DeepL.Models.DocumentTranslation.DocumentStatus.States;
+    using States = DeepL.Models.DocumentTranslation.DocumentStatus.States;
 
     /// <summary>
     /// Creates the document statuses.
@@ -11,32 +11,32 @@ namespace DeepL.Models.DocumentTranslation
     {
         public static DocumentStatus Waiting()
         {
-            return new DocumentStatus(S.Waiting);
+            return new DocumentStatus(States.Waiting);
         }
 
         public static DocumentStatus Analysing()
         {
-            return new DocumentStatus(S.Analysing);
+            return new DocumentStatus(States.Analysing);
         }
 
         public static DocumentStatus Analysed(CultureInfo detectedLanguage)
         {
-            return new DocumentStatus(S.Analysed) { DetectedLanguage = detectedLanguage };
+            return new DocumentStatus(States.Analysed) { DetectedLanguage = detectedLanguage };
         }
 
         public static DocumentStatus Translating(TimeSpan? remainingTime)
         {
-            return new DocumentStatus(S.Translating) { RemainingTime = remainingTime };
+            return new DocumentStatus(States.Translating) { RemainingTime = remainingTime };
         }
 
         public static DocumentStatus Done(int billableCharacters)
         {
-            return new DocumentStatus(S.Done) { BillableCharacters = billableCharacters };
+            return new DocumentStatus(States.Done) { BillableCharacters = billableCharacters };
         }
 
         public static DocumentStatus Failed(string message, string detailedErrorCode, DocumentErrorKind kind, string localizedMessage)
         {
-            return new DocumentStatus(S.Failed)
+            return new DocumentStatus(States.Failed)
             {
                 ErrorMessage = message,
                 DetailedErrorCode = detailedErrorCode,
